@@ -41,6 +41,8 @@ public class Missile : MonoBehaviour {
 		speed = pattern[num].speed;
 		accuracy = pattern[num].dummyAccuracy;
 		playerAccuracy = pattern[num].playerAccuracy;
+
+		StartCoroutine(Smoke());
 	}
 	
 	void Update () {
