@@ -16,7 +16,11 @@ public class TenguEmitter : MonoBehaviour {
 		{
 				if(col.gameObject.name == "Player") {
 						yield return new WaitForSeconds(0.5f);
-						Instantiate(tenguPrefab, transform.position, Quaternion.identity);
+						GameObject obj = (GameObject)Instantiate(tenguPrefab, transform.position, Quaternion.identity);
+						obj.GetComponent<Character>().shotInterval = shotInterval;
+						TenguBoss boss = obj.GetComponent<TenguBoss>();
+						boss.hp = hp;
+						boss.maxHp = maxHp;
 						Destroy(this.gameObject);
 				}
 		}
