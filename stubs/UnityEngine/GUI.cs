@@ -2,10 +2,12 @@
 using System.Collections.Generic;
 
 namespace UnityEngine {
+	[System.Serializable]
 	public class GUIStyleState {
 		public Color textColor = Color.black;
 	}
 
+	[System.Serializable]
 	public class GUIStyle {
 		public string name = "";
 		public int fontSize;
