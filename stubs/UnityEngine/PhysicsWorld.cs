@@ -376,23 +376,11 @@ namespace UnityEngine {
 				int axis = -1;
 				bool miss = false;
 				for (int a = 0; a < 3 && !miss; a++) {
-					float da = At(d, a), oa = At(o, a), la = At(lo, a), ha = At(hi, a);
-					if (da == 0f) {
-						miss = oa < la || oa > ha;
-						continue;
-					}
-					float t1 = (la - oa) / da, t2 = (ha - oa) / da;
-					if (t1 > t2) {
-						float t = t1;
-						t1 = t2;
-						t2 = t;
-					}
-					if (t1 > tmin) {
-						tmin = t1;
+					bool near;
+					float h = (At(hi, a) - At(lo, a)) / 2f;
+					miss = !Slab(At(o, a) - At(lo, a) - h, At(d, a), h, ref tmin, ref tmax, out near) || tmax < tmin;
+					if (near)
 						axis = a;
-					}
-					tmax = Mathf.Min(tmax, t2);
-					miss = tmax < tmin;
 				}
 				if (miss || tmin >= best)
 					continue;
