@@ -5,12 +5,6 @@ using Xunit;
 
 public class DebugTests : GameTest
 {
-	// A click at GUI coordinates (y from the top).
-	static void Gui (float x, float y)
-	{
-		EngineHost.Click(new Vector3(x, Screen.height - y, 0));
-	}
-
 	static void Tap (GameObject go, int times)
 	{
 		for (int i = 0; i < times; i++)

@@ -5,12 +5,6 @@ using Xunit;
 
 public class DebugToolsTests : StageTest
 {
-	// A click at GUI coordinates (y from the top).
-	static void Gui (float x, float y)
-	{
-		EngineHost.Click(new Vector3(x, Screen.height - y, 0));
-	}
-
 	static GameObject Tapped (string name)
 	{
 		GameObject go = Make(name, -5, 4);

@@ -72,6 +72,12 @@ public abstract class GameTest : IDisposable
 		return audio;
 	}
 
+	/// <summary>A click at GUI coordinates (y from the top).</summary>
+	protected static void Gui (float x, float y)
+	{
+		EngineHost.Click(new Vector3(x, Screen.height - y, 0));
+	}
+
 	/// <summary>Game code threw nothing (the engine logs and swallows what scripts throw).</summary>
 	protected static void AssertNoErrors ()
 	{
