@@ -20,8 +20,6 @@ namespace UnityEngine {
 		public void SetInteger (string name, int value) { parameters[name] = value; }
 		public int GetInteger (string name) { return Get<int>(name); }
 		// A trigger is a bool that stays set until reset (GetBool reads it).
-		public void SetTrigger (string name) { parameters[name] = true; }
-		public void ResetTrigger (string name) { parameters[name] = false; }
 
 		public void Play (string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity) { currentState = stateName; }
 

@@ -3,12 +3,7 @@ using System;
 using System.IO;
 
 namespace UnityEngine {
-	public enum SystemLanguage {
-		Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian,
-		Faroese, Finnish, French, German, Greek, Hebrew, Hugarian, Icelandic, Indonesian, Italian, Japanese, Korean,
-		Latvian, Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian,
-		Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, Unknown
-	}
+	public enum SystemLanguage { English, Japanese }
 
 	public static class Application {
 		public static string loadedLevelName { get; internal set; }
@@ -34,8 +29,7 @@ namespace UnityEngine {
 		}
 
 		// A blank 1x1 PNG stands for the picture.
-		public static void CaptureScreenshot (string filename) { CaptureScreenshot(filename, 0); }
-		public static void CaptureScreenshot (string filename, int superSize)
+		public static void CaptureScreenshot (string filename)
 		{
 			string dir = Path.GetDirectoryName(Path.GetFullPath(filename));
 			Directory.CreateDirectory(dir);

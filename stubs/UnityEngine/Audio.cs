@@ -21,14 +21,12 @@ namespace UnityEngine {
 		public bool mute;
 		public bool loop;
 		public bool playOnAwake = true;
-		public float pitch = 1f;
 		float vol = 1f;
 
 		// Recorded for tests: the clip of the last Play or PlayOneShot, how many there were, and a pause.
 		public AudioClip lastPlayed;
 		public int playCount;
 		public bool paused;
-		public float lastOneShotVolume;
 
 		// Until the first Play, Stop or Pause, a playOnAwake source plays from its creation (or copy).
 		bool touched, playing;
@@ -44,7 +42,7 @@ namespace UnityEngine {
 			get {
 				if (!(touched ? playing : playOnAwake) || clip == null) return false;
 				if (loop) return true;
-				return Time.realtimeSinceStartup - start < clip.length / (pitch > 0 ? pitch : 1f);
+				return Time.realtimeSinceStartup - start < clip.length;
 			}
 		}
 
@@ -56,10 +54,8 @@ namespace UnityEngine {
 			playCount++;
 		}
 
-		public void PlayOneShot (AudioClip clip) { PlayOneShot(clip, 1f); }
-		public void PlayOneShot (AudioClip clip, float volumeScale) {
+		public void PlayOneShot (AudioClip clip) {
 			lastPlayed = clip;
-			lastOneShotVolume = volumeScale;
 			playCount++;
 		}
 

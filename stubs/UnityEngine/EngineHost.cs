@@ -39,15 +39,10 @@ namespace UnityEngine {
 			Input.Reset();
 			PhysicsWorld.Reset();
 			PlayerPrefs.Load(prefsPath);
-			SetScreenSize(960, 640);
+			Screen.width = 960;
+			Screen.height = 640;
 			Language = SystemLanguage.English;
 			Exceptions.Clear();
-		}
-
-		public static void SetScreenSize (int width, int height)
-		{
-			Screen.width = width;
-			Screen.height = height;
 		}
 
 		// Scenes in build order: the index is the order of registration.
@@ -67,10 +62,9 @@ namespace UnityEngine {
 		}
 
 		// A prefab asset: not in the scene (no messages, not found), kept across loads; Instantiate gives live copies.
-		public static GameObject Prefab (string name) { return MakePrefab(new GameObject(name)); }
-		public static GameObject MakePrefab (GameObject go)
+		public static GameObject Prefab (string name)
 		{
-			go.transform.parent = null;
+			GameObject go = new GameObject(name);
 			go.isAsset = true;
 			go.Refresh();
 			return go;

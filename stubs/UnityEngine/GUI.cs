@@ -40,7 +40,7 @@ namespace UnityEngine {
 	}
 
 	public sealed class GUILayoutOption {
-		internal float width = -1, height = -1;
+		internal float height = -1;
 	}
 
 	public static class GUI {
@@ -151,7 +151,6 @@ namespace UnityEngine {
 		}
 
 		public static GUILayoutOption Height (float height) { return new GUILayoutOption { height = height }; }
-		public static GUILayoutOption Width (float width) { return new GUILayoutOption { width = width }; }
 
 		public static void BeginArea (Rect screenRect) {
 			GUI.Sync();
@@ -200,20 +199,18 @@ namespace UnityEngine {
 		// The next control's rect: 20 px high unless Height is given; the full width in a vertical
 		// group, an equal share of the row in a horizontal one.
 		static Rect Next (GUILayoutOption[] options) {
-			float w = -1, h = 20;
-			foreach (GUILayoutOption o in options) {
-				if (o.width >= 0) w = o.width;
+			float w, h = 20;
+			foreach (GUILayoutOption o in options)
 				if (o.height >= 0) h = o.height;
-			}
 			Group g = Top;
 			Rect r;
 			if (g.horiz) {
-				if (w < 0) w = g.r.width / g.expect;
+				w = g.r.width / g.expect;
 				r = new Rect(g.r.x + g.pos, g.r.y, w, h);
 				g.pos += w;
 				g.cross = Mathf.Max(g.cross, h);
 			} else {
-				if (w < 0) w = g.r.width;
+				w = g.r.width;
 				r = new Rect(g.r.x, g.r.y + g.pos, w, h);
 				g.pos += h;
 			}

@@ -72,9 +72,8 @@ namespace UnityEngine {
 		public Component AddComponent (Type type)
 		{
 			foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (Type need in new Type[] { r.m_Type0, r.m_Type1, r.m_Type2 })
-					if (need != null && GetComponent(need) == null)
-						AddComponent(need);
+				if (GetComponent(r.m_Type0) == null)
+					AddComponent(r.m_Type0);
 			Component c = (Component)Activator.CreateInstance(type, true);
 			c.go = this;
 			comps.Add(c);

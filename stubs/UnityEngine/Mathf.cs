@@ -5,10 +5,8 @@ namespace UnityEngine {
 	public static class Mathf {
 		public const float PI = 3.14159274f;
 		public const float Infinity = float.PositiveInfinity;
-		public const float NegativeInfinity = float.NegativeInfinity;
 		public const float Deg2Rad = 0.0174532924f;
 		public const float Rad2Deg = 57.29578f;
-		public static readonly float Epsilon = float.Epsilon;
 
 		public static float Sin (float f) { return (float)Math.Sin(f); }
 		public static float Cos (float f) { return (float)Math.Cos(f); }
@@ -22,17 +20,11 @@ namespace UnityEngine {
 		public static float Max (float a, float b) { return a > b ? a : b; }
 		public static int Max (int a, int b) { return a > b ? a : b; }
 		public static float Sign (float f) { return f >= 0f ? 1f : -1f; }
-		public static float Floor (float f) { return (float)Math.Floor(f); }
-		public static int FloorToInt (float f) { return (int)Math.Floor(f); }
-		public static int CeilToInt (float f) { return (int)Math.Ceiling(f); }
 		public static int RoundToInt (float f) { return (int)Math.Round(f); }
 
 		public static float Clamp (float v, float min, float max) { return v < min ? min : (v > max ? max : v); }
 		public static int Clamp (int v, int min, int max) { return v < min ? min : (v > max ? max : v); }
 		public static float Clamp01 (float v) { return Clamp(v, 0f, 1f); }
 		public static float Lerp (float a, float b, float t) { return a + (b - a) * Clamp01(t); }
-		public static bool Approximately (float a, float b) {
-			return Math.Abs(b - a) < Math.Max(1E-06f * Math.Max(Math.Abs(a), Math.Abs(b)), 1.121039E-44f);
-		}
 	}
 }

@@ -22,7 +22,6 @@ namespace UnityEngine {
 		public Vector3 localPosition { get { return lpos; } set { lpos = value; } }
 		public Quaternion localRotation { get { return lrot; } set { lrot = value; } }
 		public Vector3 localScale { get { return lscale; } set { lscale = value; } }
-		public Vector3 localEulerAngles { get { return lrot.eulerAngles; } set { lrot = Quaternion.Euler(value); } }
 
 		public Vector3 position {
 			get { return parentT == null ? lpos : parentT.TransformPoint(lpos); }

@@ -17,10 +17,7 @@ namespace UnityEngine {
 		public Vector2 normalized {
 			get { float m = magnitude; return m > 1e-5f ? this / m : zero; }
 		}
-		public void Normalize () { this = normalized; }
 
-		public static float Distance (Vector2 a, Vector2 b) { return (a - b).magnitude; }
-		public static float Dot (Vector2 a, Vector2 b) { return a.x * b.x + a.y * b.y; }
 		public static Vector2 Lerp (Vector2 a, Vector2 b, float t) {
 			t = Mathf.Clamp01(t);
 			return new Vector2(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t);
