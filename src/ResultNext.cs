@@ -14,12 +14,10 @@ public class ResultNext : MonoBehaviour
 	void Start ()
 	{
 		stageNumberGUI.text = stageNumber.ToString ();
-		// Inserts one comma only, three digits from the end: 12345 gives "12,345", but 1234567
-		// gives "1234,567".
 		if (score < 1000)
 			scoreGUI.text = score.ToString ();
 		else
-			scoreGUI.text = score.ToString ().Insert (score.ToString ().Length - 3, ",");
+			scoreGUI.text = score.ToString ("N0");
 		StartCoroutine (DrawStar (star));
 
 		// Points the next button at the following stage, e.g. stage 3 leads to "Stage_4";

@@ -48,9 +48,9 @@ public class MiscTests : GameTest
 	public void ResultShowsStageScoreAndStarsAndNextGoesToTheFollowingStage ()
 	{
 		EngineHost.RegisterScene("Stage_4", () => MakeCamera());
-		ResultNext r = Result(12345);
+		ResultNext r = Result(1234567);
 		Assert.Equal("3", r.stageNumberGUI.text);
-		Assert.Equal("12,345", r.scoreGUI.text);
+		Assert.Equal("1,234,567", r.scoreGUI.text);
 		EngineHost.Run(1.6f);
 		Assert.Equal(1, r.transform.childCount);
 		EngineHost.Run(0.5f);
