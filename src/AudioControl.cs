@@ -13,9 +13,19 @@ public class AudioControl : MonoBehaviour {
 	public AudioClip[] clips;
 	public bool isBGM;	// シーンで音楽のソースに付ける
 
+	private bool started;
+
 	void Start() {
 		// A new source starts with the saved settings.
 		SetStatus();
+		started = true;
+	}
+
+	void OnEnable() {
+		// A source shown again follows the options changed while it was hidden.
+		if(started) {
+			SetStatus();
+		}
 	}
 
 	/// <summary>

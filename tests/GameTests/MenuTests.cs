@@ -259,6 +259,25 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
+	public void HiddenWindowFollowsSoundTurnedOffWhenShownAgain ()
+	{
+		MakeDataCarrier().prevSceneName = "08_Staff";
+		MakeCamera();
+		OptionWindow options = MakeOptions();
+		GameObject window = Make("Window");
+		GameObject button = Button("Staff", 0, -2, window);
+		button.AddComponent<StaffButton>();
+		EngineHost.Step();
+		window.SetActive(false);
+		options.sound.toggle = false;
+		EngineHost.Step();
+		window.SetActive(true);
+		EngineHost.ClickObject(button);
+		Assert.True(button.audio.mute && button.audio.playCount == 1);
+		AssertNoErrors();
+	}
+
+	[Fact]
 	public void StageMusicChangesAtTheWarningAndItsEnd ()
 	{
 		MakeDataCarrier();
