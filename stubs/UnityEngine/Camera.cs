@@ -5,6 +5,7 @@ namespace UnityEngine {
 	public class Camera : Behaviour {
 		public bool orthographic = true;
 		public float orthographicSize = 5f;
+		public float depth;
 		public TransparencySortMode transparencySortMode;
 		float fixedAspect = -1f;
 

@@ -4,6 +4,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine {
@@ -96,10 +97,16 @@ namespace UnityEngine {
 		}
 		public static void ClickObject (GameObject go)
 		{
-			Camera cam = Camera.main;
+			// Where the frontmost camera that sees it shows it, else through Camera.main.
+			Camera cam = PhysicsWorld.Cameras().FirstOrDefault(c => Sees(c, go.transform.position)) ?? Camera.main;
 			if (cam == null)
-				throw new InvalidOperationException("ClickObject needs a Camera.main");
+				throw new InvalidOperationException("ClickObject needs a camera");
 			Click(cam.WorldToScreenPoint(go.transform.position));
+		}
+		static bool Sees (Camera cam, Vector3 p)
+		{
+			Vector3 v = cam.WorldToViewportPoint(p);
+			return v.x >= 0 && v.x <= 1 && v.y >= 0 && v.y <= 1;
 		}
 		public static void KeyDown (string key) { Input.pending.Add(() => Input.Key(key, true)); }
 		public static void KeyUp (string key) { Input.pending.Add(() => Input.Key(key, false)); }
@@ -211,12 +218,11 @@ namespace UnityEngine {
 				Load(pendingLevel);
 		}
 
-		// OnMouseDown / OnMouseDrag / OnMouseUp to the collider picked through Camera.main.
+		// OnMouseDown / OnMouseDrag / OnMouseUp to the collider picked through every camera.
 		static void Mouse ()
 		{
 			if (Input.down) {
-				Camera cam = Camera.main;
-				mouseTarget = cam != null ? PhysicsWorld.PickMouse(cam.ScreenPointToRay(Input.mouse)) : null;
+				mouseTarget = PhysicsWorld.PickMouse(Input.mouse);
 				if (mouseTarget != null)
 					mouseTarget.SendEngineMessage("OnMouseDown", null);
 			} else if (Input.held && mouseTarget != null)

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine (not the engine): the plain physics world, stepped by the frame loop.
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine {
 	// A collider in world space: an axis-aligned box (half sizes hx, hy) or a circle (radius r).
@@ -396,6 +397,23 @@ namespace UnityEngine {
 				hit.distance = tmin;
 			}
 			return hit;
+		}
+
+		// Enabled cameras on active objects, the frontmost (highest depth) first.
+		internal static IEnumerable<Camera> Cameras ()
+		{
+			return Live<Camera>().OrderByDescending(c => c.depth);
+		}
+
+		// What a mouse press at this screen point lands on: the hit of the frontmost camera that has one.
+		internal static GameObject PickMouse (Vector3 screenPos)
+		{
+			foreach (Camera cam in Cameras()) {
+				GameObject found = PickMouse(cam.ScreenPointToRay(screenPos));
+				if (found != null)
+					return found;
+			}
+			return null;
 		}
 
 		// What a mouse press on this ray would land on: a 3D collider hit by the ray, else the

@@ -51,6 +51,21 @@ public class StageTests : StageTest
 	}
 
 	[Fact]
+	public void RetryTappedWhereTheGuiCameraShowsItReloadsTheStage ()
+	{
+		groundEnd = 20;
+		gameOver.transform.position = new Vector3(0, 50, 0);
+		extra = () => Make("GUICamera", 0, 50).AddComponent<Camera>().depth = 1;
+		Load();
+		EngineHost.Run(9);
+		Camera gui = GameObject.Find("GUICamera").GetComponent<Camera>();
+		EngineHost.Click(gui.WorldToScreenPoint(Find<GameOver>().retryButtonObject.transform.position));
+		Assert.Null(Find<GameOver>());
+		Assert.NotNull(GameObject.Find("Player"));
+		AssertNoErrors();
+	}
+
+	[Fact]
 	public void ScoreCountsStarsAndExchangesMoney ()
 	{
 		extra = () => {
