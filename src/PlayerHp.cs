@@ -52,7 +52,7 @@ public class PlayerHp : MonoBehaviour {
 		if(!isDamaging){
 			//敵の弾に当たったら
 	        if (LayerMask.LayerToName(layer) == "Bullet(Enemy)" || LayerMask.LayerToName(layer) == "Missile") {
-	            isDamaging = true;
+	            isDamaging = !muteki;
                 Bullet tmp = c.transform.GetComponent<Bullet>();
 				if(!muteki) {
 	                StartCoroutine(ChangeMaterial());
@@ -84,7 +84,7 @@ public class PlayerHp : MonoBehaviour {
 					audioControl.PlayClip(3, false);
 				}
 			}else if (!isDamaging && LayerMask.LayerToName(layer) == "Obstacles") {
-				isDamaging = true;
+				isDamaging = !muteki;
 	            Obstacles tmp = c.transform.GetComponent<Obstacles>();
 				if(!muteki) {
 		            StartCoroutine(ChangeMaterial());

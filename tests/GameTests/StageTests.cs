@@ -66,6 +66,29 @@ public class StageTests : StageTest
 	}
 
 	[Fact]
+	public void HitUnderMutekiLeavesLaterHitsToHurt ()
+	{
+		extra = () => {
+			foreach (float x in new[] { 6f, 16f }) {
+				GameObject toge = Make("Toge", x);
+				toge.layer = 13;
+				Trigger(toge, 1, 1);
+				toge.AddComponent<Animator>();
+				toge.AddComponent<Obstacles>();
+			}
+		};
+		Load();
+		PlayerHp hp = Find<PlayerHp>();
+		hp.muteki = true;
+		Until(() => hp.transform.position.x > 8);
+		Assert.Equal(10, hp.hp);
+		hp.muteki = false;
+		Until(() => hp.transform.position.x > 18);
+		Assert.Equal(9, hp.hp);
+		AssertNoErrors();
+	}
+
+	[Fact]
 	public void ScoreCountsStarsAndExchangesMoney ()
 	{
 		extra = () => {
