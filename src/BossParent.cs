@@ -23,8 +23,7 @@ public abstract class BossParent : MonoBehaviour {
 
 	public void EndExplode() {
 		Camera.main.GetComponent<CameraControl>().HomingFlag = false;
-		// Shots are turned off only on the first Character found.
-		FindObjectOfType<Character>().shotEnable = false;
+		GetComponent<Character>().shotEnable = false;
 		// After 2 s, Restart resumes the scroll and removes this boss.
 		Invoke("Restart", 2.0f);
 	}

@@ -94,14 +94,14 @@ public class BossTests : StageTest
 		AssertNoErrors();
 	}
 
-	[Fact]
-	public void TenguMissileSmokesAndPlayerDeathMakesTenguWin ()
+	/// <summary>A tengu that fires missiles of the given power and spreads, with its hit box.</summary>
+	TenguBoss LoadTengu (int hp, int missilePower)
 	{
 		extra = () => {
 			GameObject missile = EngineHost.Prefab("Missile");
 			Trigger(missile, 0.5f, 0.5f).gameObject.layer = 16;
 			Chara(missile);
-			missile.AddComponent<Bullet>().power = 10;
+			missile.AddComponent<Bullet>().power = missilePower;
 			Missile m = missile.AddComponent<Missile>();
 			m.pattern = new[] { new MissilePattern { speed = 8, playerAccuracy = 20 } };
 			m.smokePrefab = EngineHost.Prefab("MissileSmoke");
@@ -118,19 +118,41 @@ public class BossTests : StageTest
 			Make("PointDummy", 14, 5, t);
 			Make("PointMissile", 18, 3, t);
 			Make("PointBullet", 18, 1, t);
+			TenguBody(t, tengu);
 			TenguEmitter emitter = Emitter<TenguEmitter>("TenguBossEmitter");
 			emitter.tenguPrefab = t;
-			emitter.hp = 20;
+			emitter.hp = hp;
 			emitter.maxHp = 40;
 		};
 		Load();
 		Until(() => Find<TenguBoss>() != null);
 		Find<TenguBoss>().GetComponent<Animator>().Play("Idling");
+		return Find<TenguBoss>();
+	}
+
+	[Fact]
+	public void TenguMissileSmokesAndPlayerDeathMakesTenguWin ()
+	{
+		LoadTengu(20, 10);
 		EngineHost.Step();
 		Assert.Equal(0.5f, GameObject.Find("Wax").transform.localScale.y);
 		Until(() => Find<GameOver>() != null);
 		Assert.Null(GameObject.Find("Player"));
 		Assert.True(Object.FindObjectsOfType<Transform>().Count(x => x.name == "MissileSmoke(Clone)") > 3);
+		AssertNoErrors();
+	}
+
+	[Fact]
+	public void BeatenTenguFiresNothingAfterItsExplosion ()
+	{
+		TenguBoss tengu = LoadTengu(3, 0);
+		tengu.GetComponent<Character>().smoke = EngineHost.Prefab("TenguSmoke");
+		PlayerReachesIdle();
+		Until(() => tengu.hp <= 0);
+		EngineHost.Step();
+		int shots = Object.FindObjectsOfType<Transform>().Count(x => x.name == "TenguSmoke(Clone)");
+		Until(() => tengu == null);
+		Assert.Equal(shots, Object.FindObjectsOfType<Transform>().Count(x => x.name == "TenguSmoke(Clone)"));
 		AssertNoErrors();
 	}
 

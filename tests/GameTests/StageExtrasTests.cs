@@ -102,15 +102,7 @@ public class StageExtrasTests : StageTest
 			Chara(t);
 			t.AddComponent<Animator>();
 			TenguBoss boss = t.AddComponent<TenguBoss>();
-			boss.bodyRenderer = t.AddComponent<SpriteRenderer>();
-			boss.materials = new[] { new Material(), new Material() };
-			GameObject hit = Make("Collision", 0, -1.5f, t);
-			Trigger(hit, 1, 2);
-			TenguCollision c = hit.AddComponent<TenguCollision>();
-			c.boss = boss;
-			c.character = t.GetComponent<Character>();
-			c.animator = t.GetComponent<Animator>();
-			c.damagePoint = 2;
+			TenguBody(t, boss);
 			GameObject e = Make("TenguBossEmitter", 18, 1);
 			Trigger(e, 1, 20).center = new Vector2(-8, 0);
 			TenguEmitter emitter = e.AddComponent<TenguEmitter>();

@@ -184,6 +184,20 @@ public abstract class StageTest : GameTest
 		return ch;
 	}
 
+	/// <summary>The tengu's flashing body and its hit box, as the tengu prefab holds them.</summary>
+	protected static void TenguBody (GameObject t, TenguBoss boss)
+	{
+		boss.bodyRenderer = t.AddComponent<SpriteRenderer>();
+		boss.materials = new[] { new Material(), new Material() };
+		GameObject hit = Make("Collision", 0, -1.5f, t);
+		Trigger(hit, 1, 2);
+		TenguCollision c = hit.AddComponent<TenguCollision>();
+		c.boss = boss;
+		c.character = t.GetComponent<Character>();
+		c.animator = t.GetComponent<Animator>();
+		c.damagePoint = 2;
+	}
+
 	static GameObject Number (GameObject go)
 	{
 		go.AddComponent<NumberControl>().anim = new[] { go.AddComponent<Animator>() };
