@@ -18,9 +18,9 @@ public abstract class GameTest : IDisposable
 	protected GameTest ()
 	{
 		EngineHost.Reset(prefsPath);
-		// Game classes that keep one copy across scenes by a static flag start over.
-		foreach (Type type in new[] { typeof(CalreDor.Common.BGMSource), typeof(CalreDor.Tutorial.TutorialManager) })
-			type.GetField("created", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
+		// Game classes that keep one copy across scenes by a static flag start over (BGMSource's
+		// static copy went with the old world).
+		typeof(CalreDor.Tutorial.TutorialManager).GetField("created", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
 	}
 
 	public void Dispose ()

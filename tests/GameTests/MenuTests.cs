@@ -65,12 +65,16 @@ public class MenuTests : GameTest
 		EngineHost.RegisterScene("A", music);
 		EngineHost.RegisterScene("B", music);
 		EngineHost.RegisterScene("C", () => { });
+		EngineHost.RegisterScene("D", () => Make("BGM").AddComponent<BGMSource>().territory = new[] { "D" });
 		EngineHost.LoadScene("A");
 		BGMSource first = Object.FindObjectOfType<BGMSource>();
 		EngineHost.LoadScene("B");
 		EngineHost.Step();
 		Assert.Same(first, Object.FindObjectOfType<BGMSource>());
 		Assert.Single(Object.FindObjectsOfType<BGMSource>());
+		EngineHost.LoadScene("D");
+		EngineHost.Step();
+		Assert.Equal("D", Object.FindObjectOfType<BGMSource>().territory[0]);
 		EngineHost.LoadScene("C");
 		EngineHost.Step();
 		Assert.Null(Object.FindObjectOfType<BGMSource>());

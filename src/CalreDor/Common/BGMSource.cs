@@ -4,15 +4,16 @@ namespace CalreDor.Common {
 public class BGMSource : MonoBehaviour {
 	public string[] territory;
 	
-	private static bool created = false;
+	private static BGMSource created;
 	
 	/// <summary>
-	/// Only the first instance survives scene loads; later ones destroy themselves.
+	/// Only the first instance survives scene loads; later ones destroy themselves, unless the
+	/// scene lies outside the first one's territory.
 	/// </summary>
 	void Awake () {
-		if (!created) {
+		if (!created || System.Array.IndexOf( created.territory, Application.loadedLevelName ) < 0) {
 			DontDestroyOnLoad( this.gameObject );
-			created = true;
+			created = this;
 		} else {
 			Destroy( this.gameObject );
 		}
@@ -20,7 +21,7 @@ public class BGMSource : MonoBehaviour {
 
 	/// <summary>
 	/// Outside the listed scenes the music object is destroyed and the flag reset so a new one can
-	/// take over.
+	/// take over, unless the new scene's own music object already has.
 	/// </summary>
 	void OnLevelWasLoaded () {
 		string nowSceneName = Application.loadedLevelName;
@@ -29,7 +30,9 @@ public class BGMSource : MonoBehaviour {
 				return;
 			}
 		}
-		created = false;
+		if (created == this) {
+			created = null;
+		}
 		Destroy( this.gameObject );
 	}
 }
