@@ -23,10 +23,14 @@ namespace CalreDor.SkillProcess
         public void SetItem (int number, int count)
         {
             itemImageRenderer.sprite = Resources.Load<Sprite> ("Sprites/Items/item_" + number.ToString ("D2"));
-            // A count of 1 leaves the text unchanged, so only counts above 1 are shown.
+            // A count of 1 clears the text, so only counts above 1 are shown.
             if (count > 1) {
                 countTextMesh.text = count.ToString ();
+            } else {
+                countTextMesh.text = "";
             }
+            countRenderer.enabled = true;
+            itemImageRenderer.enabled = true;
             yellowBoardRenderer.enabled = true;
             blackBoardRenderer.enabled = true;
             if (plusRenderer)
