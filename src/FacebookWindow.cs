@@ -72,6 +72,15 @@ public class FacebookWindow : MonoBehaviour {
 		SA_Singleton<SPFacebook>.instance.Logout();
 	}
 
+	void OnDestroy () {
+
+		SA_Singleton<SPFacebook>.instance.removeEventListener("facebook_inited", OnInit);
+		SA_Singleton<SPFacebook>.instance.removeEventListener("authentication_succeeded", OnAuth);
+		SA_Singleton<SPFacebook>.instance.removeEventListener("authentication_failed", OnAuthFailed);
+		SA_Singleton<SPFacebook>.instance.removeEventListener("post_failed", OnPost);
+		SA_Singleton<SPFacebook>.instance.removeEventListener("post_succeeded", OnPost);
+	}
+
 	public void OnCancelButtonDown() {
 
 		twitterCollider2D.enabled = true;

@@ -26,6 +26,8 @@ public class FacebookWindowButton : MonoBehaviour {
 	void OnPostButtonDown() {
 		
 		GetComponentInParent<FacebookWindow>().OnPostButtonDown(postText.text);
+		// Before login the window stays open, so the button takes taps again.
+		this.collider2D.enabled = true;
 	}
 
 	void OnCancelButtonDown() {

@@ -25,6 +25,13 @@ public class SPFacebook : SA_Singleton<SPFacebook> {
 		listeners[eventName] = current + listener;
 	}
 
+	public void removeEventListener(string eventName, System.Action listener) {
+		System.Action current;
+		if(listeners.TryGetValue(eventName, out current)) {
+			listeners[eventName] = current - listener;
+		}
+	}
+
 	/// <summary>
 	/// Ready is reported on the next frame, as the service answers after the caller has set up.
 	/// </summary>
