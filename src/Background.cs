@@ -19,7 +19,7 @@ public class Background : MonoBehaviour {
 		Camera cam = Camera.main;
 		
 		//Y軸のスクロール
-		float y = oldpos.y + (oldpos.y - cam.transform.position.y) * speed;
+		float y = oldpos.y + (oldcampos.y - cam.transform.position.y) * speed;
 		// Y moves against the camera's vertical offset from the start point, scaled by speed; X
 		// and Z stay where they started.
 		this.transform.localPosition = new Vector3(oldpos.x, y, oldpos.z);

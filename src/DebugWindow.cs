@@ -65,8 +65,9 @@ public class DebugWindow : MonoBehaviour {
 
 		} else if (GUILayout.Button("Cancel")) {
 
-			// Cancel restores the toggle from PlayerHp's current value.
+			// Cancel restores the toggles from PlayerHp's current value and the collider camera.
 			toggleMuteki = FindObjectOfType<PlayerHp>().muteki;
+			toggleCollider = visualColliderCamera.activeSelf;
 
 			showDebugWindow = false;
 			Time.timeScale = 1;

@@ -20,7 +20,7 @@ public class Moon : MonoBehaviour {
 		
 		//Y軸のスクロール
 		float x = oldpos.x + (oldcampos.x - cam.transform.position.x )* speed/div_v;
-		float y = oldpos.y + (oldpos.y - cam.transform.position.y) * speed;
+		float y = oldpos.y + (oldcampos.y - cam.transform.position.y) * speed;
 		
 		this.transform.localPosition = new Vector3(x, y, oldpos.z);
 		

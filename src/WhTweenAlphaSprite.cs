@@ -60,10 +60,8 @@ public class WhTweenAlphaSprite : MonoBehaviour {
 		_SpriteRenderer.color = _TempColor;
 
 		// 終端値に到達していたら
-		float end = _Reverse ? _FromAlpha : _ToAlpha;
-		// Exact equality works because Lerp clamps progress to 1, so alpha lands exactly on the
-		// end value.
-		if (_TempColor.a == end)
+		// Progress, not alpha, is compared: the alpha from Lerp may round off the end value.
+		if (1.0f <= progress)
 		{
 			switch(_PlayStyle)
 			{

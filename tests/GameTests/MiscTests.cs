@@ -116,9 +116,9 @@ public class MiscTests : GameTest
 		cam.transform.position = new Vector3(40, 1, 0);
 		EngineHost.Step();
 		Assert.Equal(31.5f, rot.transform.eulerAngles.y, 3);
-		Assert.Equal(2.1f, bg.transform.position.y, 4);
+		Assert.Equal(1.9f, bg.transform.position.y, 4);
 		Assert.Equal(0.2f, bg.renderer.material.mainTextureOffset.x, 4);
-		Assert.Equal(new Vector3(4.8f, 4.3f, 0), moon.transform.position);
+		Assert.Equal(new Vector3(4.8f, 3.9f, 0), moon.transform.position);
 		shake.Shake(0.5f, 0.6f);
 		EngineHost.Step();
 		Assert.InRange(cam.transform.position.y, 0.4f, 1.6f);
@@ -140,6 +140,8 @@ public class MiscTests : GameTest
 		tw[0]._EventReceiver = tw[1].gameObject;
 		tw[0]._CallWhenFinished = "Play";
 		tw[1]._PlayStyle = WhTweenAlphaSprite.PLAY_STYLE.PingPong;
+		tw[1]._FromAlpha = 0.7f;	// Lerp from 0.7 to 0.1 ends a rounding step off 0.1
+		tw[1]._ToAlpha = 0.1f;
 		Assert.False(tw[0].enabled || tw[1].enabled);
 		tw[0].Play();
 		EngineHost.Step();
@@ -149,7 +151,7 @@ public class MiscTests : GameTest
 		Assert.False(tw[0].enabled);
 		Assert.True(tw[1].enabled);
 		EngineHost.Run(0.6f);
-		Assert.InRange(tw[1].GetComponent<SpriteRenderer>().color.a, 0.4f, 0.9f);
+		Assert.InRange(tw[1].GetComponent<SpriteRenderer>().color.a, 0.15f, 0.6f);
 		Assert.True(tw[1].enabled);
 		AssertNoErrors();
 	}
