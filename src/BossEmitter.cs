@@ -17,13 +17,16 @@ public class BossEmitter : MonoBehaviour
 	public bool attackHeadButt1 = true;
 	public bool attackHeadButt2 = true;
 
+	private bool emitted;
+
 	/// <summary>
 	/// Unity runs this trigger as a coroutine, so the boss appears half a second after the player
 	/// enters.
 	/// </summary>
 	private IEnumerator OnTriggerEnter2D (Collider2D col)
 	{
-		if (col.gameObject.name == "Player") {
+		if (col.gameObject.name == "Player" && !emitted) {
+			emitted = true;
 			yield return new WaitForSeconds (0.5f);
 			GameObject obj = (GameObject)Instantiate (bossPrefab, transform.position, Quaternion.identity);
 			obj.name = "Boss_3D";
@@ -40,8 +43,8 @@ public class BossEmitter : MonoBehaviour
 			boss.attackHeadButt1 = attackHeadButt1;
 			boss.attackHeadButt2 = attackHeadButt2;
 
-			// The trigger stays enabled through the wait; switching it off here stops later
-			// entries from spawning another boss.
+			// The trigger stays enabled through the wait; emitted stops later entries from spawning
+			// another boss.
 			collider2D.enabled = false;
 		}
 	}

@@ -42,6 +42,7 @@ public class PlayerControl : MonoBehaviour {
 	public float walkForce = 30;//左右に移動する速さ
 	public float maxWalkSpeed = 8;//左右にできる最大の速さ
 	public float walkSpeed = 10;//今の速さ
+	private float runSpeed = 8;	// the speed the scroll restarts at after a boss; 12 with the speed skill
 
     private void Awake() {
         groundCheck = transform.Find("groundCheck"); //地面の判定を入れる設定
@@ -101,6 +102,7 @@ public class PlayerControl : MonoBehaviour {
 		if((skillSlot & (1 << 7)) != 0) {
             maxWalkSpeed = 12f;
             stageControl.maxMoveSpeed = 12f;
+            runSpeed = 12f;
             trailRenderer.enabled = true;
 		}
         if ((skillSlot & (1 << 8)) != 0){
@@ -210,8 +212,8 @@ public class PlayerControl : MonoBehaviour {
 	/// here.
 	/// </summary>
 	public void ScrollRestart(){
-		maxWalkSpeed = 8;
-		stageControl.maxMoveSpeed = 8;
+		maxWalkSpeed = runSpeed;
+		stageControl.maxMoveSpeed = runSpeed;
 		inputEnable = false;
 		if (optionControl) {
 			optionControl.delayTime = 0;

@@ -9,9 +9,12 @@ public class ZakoEmitter : MonoBehaviour {
 
 		public GameObject[] zakoArray;
 
+		private bool emitted;
+
 		private void OnTriggerEnter2D(Collider2D c)
 		{
-				if(c.gameObject.name == "Player") {
+				if(c.gameObject.name == "Player" && !emitted) {
+						emitted = true;
 						StartCoroutine(EmitAutomatic());
 				}
 		}

@@ -48,6 +48,9 @@ public class BossTests : StageTest
 		};
 		Load();
 		wax = GameObject.Find("Wax").transform;
+		// The player stops in the emitter's trigger, then steps out and back in during its wait.
+		Until(() => Find<StageControl>().maxMoveSpeed == 0);
+		ReEnter();
 		Until(() => Find<Boss>() != null);
 		return Find<Boss>();
 	}
@@ -57,9 +60,13 @@ public class BossTests : StageTest
 		GameObject.Find("Model").GetComponent<Animator>().Play("idle");
 	}
 
-	[Fact]
-	public void WarningThenBossFightUntilScrollRestarts ()
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void WarningThenBossFightUntilScrollRestarts (bool speedSkill)
 	{
+		if (speedSkill)
+			data.skillSlots[0] = CalreDor.Common.Skill.Type.SpeedUp;
 		Boss boss = LoadBoss(9);
 		AudioControl bgm = GameObject.Find("StageController").GetComponent<AudioControl>();
 		StageControl stage = Find<StageControl>();
@@ -68,11 +75,12 @@ public class BossTests : StageTest
 		Assert.Equal(0, stage.maxMoveSpeed);
 		PlayerReachesIdle();
 		Until(() => boss.hp < 9);
+		Assert.Single(Object.FindObjectsOfType<Boss>());
 		Assert.Equal(boss.hp / 10f, wax.localScale.y);
 		Until(() => boss == null);
 		Assert.Equal(0, wax.localScale.y);
 		Assert.Same(bgm.clips[2], bgm.audio.clip);
-		Assert.Equal(8, stage.maxMoveSpeed);
+		Assert.Equal(speedSkill ? 12 : 8, stage.maxMoveSpeed);
 		AssertNoErrors();
 	}
 

@@ -149,6 +149,16 @@ public abstract class StageTest : GameTest
 			EngineHost.Step();
 	}
 
+	/// <summary>The player steps back out of the trigger it stands in and enters it again.</summary>
+	protected static void ReEnter ()
+	{
+		Transform p = GameObject.Find("Player").transform;
+		p.position += Vector3.left * 1.5f;
+		EngineHost.Run(0.04f);
+		p.position += Vector3.right * 1.5f;
+		EngineHost.Run(0.04f);
+	}
+
 	protected static T Find<T> () where T : UnityEngine.Object
 	{
 		return UnityEngine.Object.FindObjectOfType<T>();

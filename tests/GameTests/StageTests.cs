@@ -301,6 +301,8 @@ public class StageTests : StageTest
 		Load();
 		Until(() => Find<Enemy>() != null);
 		Enemy first = Find<Enemy>();
+		ReEnter();
+		Assert.Single(Object.FindObjectsOfType<Enemy>());
 		Assert.True(GameObject.Find("TogeTrigger").GetComponent<Animator>().GetBool("Awake"));
 		Assert.Equal(-2, first.walkSpeed);
 		EngineHost.Run(0.1f);
