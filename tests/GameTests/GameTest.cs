@@ -18,8 +18,8 @@ public abstract class GameTest : IDisposable
 	protected GameTest ()
 	{
 		EngineHost.Reset(prefsPath);
-		// Game classes that keep one copy across scenes by a static flag start over (BGMSource's
-		// static copy went with the old world).
+		// TutorialManager keeps one copy across scenes by a static flag: it starts over. BGMSource's
+		// static copy went with the old world.
 		typeof(CalreDor.Tutorial.TutorialManager).GetField("created", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
 	}
 
